@@ -9,14 +9,14 @@ public class FallingPlatform : MonoBehaviour
         if(other.gameObject.tag == "Player")
         {
             print("hit by player");
-            // Each new player contact schedules another fall, so repeated touches can add several
-            // Rigidbodies.
+            // Each new player contact schedules another fall, but only the first one adds a Rigidbody.
             Invoke("DelayedFall", delay);
         }
     }
 
     private void DelayedFall()
     {
+        if (GetComponent<Rigidbody>() != null) return;
         print("delayed fall");
         this.gameObject.AddComponent<Rigidbody>();
         if (turnOnFall == true)
