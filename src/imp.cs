@@ -23,9 +23,9 @@ public class imp : MonoBehaviour
             // degree.
             float xRotation = (playerTransform.position.z - transform.position.z) * annoyance;
 
-            float yRotation = (playerTransform.position.x - transform.position.x) * -annoyance;
+            float zRotation = (playerTransform.position.x - transform.position.x) * -annoyance;
 
-            newRotation = Quaternion.Euler(xRotation, 0, yRotation);
+            newRotation = Quaternion.Euler(xRotation, 0, zRotation);
         }
 
         float step = rotationSpeed * Time.deltaTime;
